@@ -67,9 +67,9 @@ namespace Priveren.Web.Resources
 				value = _resourceManager.GetString(key, culture);
 				
 				// args is an empty array, not null, when no extra arguments are passed, so Format
-				// always runs. A value with braces but no arguments can throw FormatException, and
-				// that exception is not caught here.
-				if (args != null)  //format string with insert args
+				// runs for every value found. A value with braces but no arguments can throw
+				// FormatException, and that exception is not caught here.
+				if (args != null && value != null)  //format string with insert args
 				 value = string.Format(value, args);
 
 			}
@@ -147,7 +147,7 @@ namespace Priveren.Web.Resources
 				// try to get the string from the resource
 				value = _resourceManager.GetString(key, culture);
 				
-				if (args != null)  //format string with insert args
+				if (args != null && value != null)  //format string with insert args
 					value = string.Format(value, args);
 
 			}

@@ -48,6 +48,14 @@ namespace Priveren.Web.Resources.Tests
 		}
 
 		[Fact]
+		public void AnAbsentKeyGivesTheMissingResourceText()
+		{
+			string english = this._site.Get("/Tests.aspx", "en-US");
+			Assert.Contains("Absent GetString: MISSING RESOURCE NoSuchKey FOR CULTURE: en-US", english);
+			Assert.Contains("Absent CharSet: MISSING RESOURCE NoSuchKey FOR CULTURE: fr-FR", english);
+		}
+
+		[Fact]
 		public void SpecialFolderNamesAreTranslatedAndOtherPathsKept()
 		{
 			string french = this._site.Get("/", "fr-FR");

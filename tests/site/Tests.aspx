@@ -11,6 +11,8 @@
 	<p>Branded GetString: <%= ResourceText.GetString("SentFolderName") %></p>
 	<p>CharSet: <%= ResourceText.GetStringUsingCharSet("InboxFolderName", "fr-FR") %></p>
 	<p>Branded CharSet: <%= ResourceText.GetStringUsingCharSet("SentFolderName", "fr-FR") %></p>
+	<p>Absent GetString: <%= ResourceText.GetString("NoSuchKey") %></p>
+	<p>Absent CharSet: <%= ResourceText.GetStringUsingCharSet("NoSuchKey", "fr-FR") %></p>
 	<p>Bad culture: <%= ResourceText.GetStringUsingCharSet("InboxFolderName", "no-such-culture") %></p>
 </body>
 </html>
