@@ -33,9 +33,11 @@ namespace Priveren.Web.Resources
 		{
 			Assembly targetAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 
-			_resourceManager = new ResourceManager("Priveren.Web.Resources.Strings", targetAssembly);
-			// Case-insensitive keys, so "inboxfoldername" matches "InboxFolderName".
-			_resourceManager.IgnoreCase = true;
+			ResourceManager manager = new ResourceManager("Priveren.Web.Resources.Strings", targetAssembly);
+			// Case-insensitive keys, so "inboxfoldername" matches "InboxFolderName". Set before the
+			// manager is shared, so no other request sees it case-sensitive.
+			manager.IgnoreCase = true;
+			_resourceManager = manager;
 		}
 
 		public static string GetString(string key, params object[] args)
