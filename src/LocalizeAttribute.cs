@@ -63,8 +63,6 @@ namespace Priveren.Web.Resources
 
 		public virtual void LocalizeObject(object target, Page page)
 		{
-			// pageBaseType and resourceValue's initial value are not read later on.
-			Type pageBaseType = page.GetType().BaseType;
 			Assembly targetAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 			CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
 			string resourceValue = string.Empty;
@@ -74,11 +72,10 @@ namespace Priveren.Web.Resources
 			// the resource tables.
 			if(HttpContext.Current.Session["BrandingStrings"] != null)
 			{
-				object brandingValue = string.Empty;
-				brandingValue = Priveren.Web.Common.BrandSettings.GetBrandingString(this.ResourceName);
+				string brandingValue = Priveren.Web.Common.BrandSettings.GetBrandingString(this.ResourceName);
 				if (brandingValue != null)
 				{
-					resourceValue = (string)brandingValue;
+					resourceValue = brandingValue;
 					brandingAssigned = true;
 				}
 			}
