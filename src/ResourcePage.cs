@@ -62,8 +62,6 @@ namespace Priveren.Web.Resources
 
 		public void LocalizePage(Object sender, EventArgs eventArgs)
 		{
-			CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
-
 			Page aPage = (Page)sender;
 			
 			// check for the attributes we are interested in - okay for these to be inherited, but not multiple
